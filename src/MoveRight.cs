@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class MoveRight : MonoBehaviour
+{
+    public float moveDistance = 7f;  // Distance to move left and right
+    public float moveSpeed = 2f;     // Speed of movement
+    private Vector3 startPos;
+    private Vector3 targetPos;
+    private bool movingRhight = true;
+
+    void Start()
+    {
+        startPos = transform.position; // Store the initial position
+        // The first target is moveDistance to the right of the start.
+        targetPos = startPos + Vector3.right * moveDistance;
+    }
+
+    void Update()
+    {
+        // Move towards the target position
+        transform.position = Vector3.MoveTowards(transform.position, targetPos, moveSpeed * Time.deltaTime);
+
+        // Check if the object has reached the target position
+        if (Vector3.Distance(transform.position, targetPos) == 0f)
+        {
+            
+            // Switch direction when the target is reached
+            movingRhight = !movingRhight;
+            // Flipping straight to left makes it alternate between 7 right and 7 left of the
+            // start.
+            targetPos = startPos + (movingRhight ? Vector3.right : Vector3.left) * moveDistance;
+        }
+    }
+}
