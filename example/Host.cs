@@ -33,10 +33,10 @@ public class Host
         if (words.Length == 0) return null;
         if (words[0] == "click")
         {
-            var button = Object.FindObjectsOfType<Canvas>().Select(c => Scenes.Menus.GetValueOrDefault(c.gameObject))
-                .FirstOrDefault(buttons => buttons != null && buttons.ContainsKey(words.ElementAtOrDefault(1) ?? ""));
-            if (button == null) return "skipped: no active menu has a button '" + words.ElementAtOrDefault(1) + "'";
-            button[words[1]]();
+            string name = words.ElementAtOrDefault(1) ?? "";
+            var buttons = Scenes.Menus.Where(menu => menu.Key.activeInHierarchy).Select(menu => menu.Value).FirstOrDefault(menu => menu.ContainsKey(name));
+            if (buttons == null) return "skipped: no active menu has a button '" + name + "'";
+            buttons[name]();
             Engine.Frame();
             return Screen();
         }

@@ -37,7 +37,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; }
-        public bool activeSelf { get; internal set; } = true;
+        internal bool activeSelf = true;
         internal readonly List<Component> components = new List<Component>();
         internal bool keep, destroyed;
 
