@@ -13,7 +13,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.transform.localScale = original.transform.localScale;
-            foreach (var component in original.components.Skip(1))
+            foreach (var component in original.components.Where(c => !(c is Transform)))
             {
                 copy.Add((Component)component.MemberwiseClone());
             }
