@@ -79,7 +79,7 @@ namespace UnityEngine
                 script.started = true;
                 Call(script, "Start");
             }
-            foreach (var script in scripts.Where(s => s.started)) if (script.gameObject.activeInHierarchy) Call(script, message);
+            foreach (var script in scripts.Where(s => s.started && s.gameObject.activeInHierarchy)) Call(script, message);
         }
 
         /// <summary>Calls a script's method by name, private ones too; an error is logged and play goes on.</summary>
