@@ -21,7 +21,7 @@ public class MoveRight : MonoBehaviour
         transform.position = Vector3.MoveTowards(transform.position, targetPos, moveSpeed * Time.deltaTime);
 
         // Check if the object has reached the target position
-        if (Vector3.Distance(transform.position, targetPos) == 0f)
+        if (Vector3.Distance(transform.position, targetPos) < 0.01f)
         {
             
             // Switch direction when the target is reached

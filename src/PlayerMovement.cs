@@ -192,14 +192,13 @@ public class PlayerMovement : MonoBehaviour
         else
         {
             maxSpeed = 20;
-            moveSpeed = 300;
         }
 
         if (SlideDash == true)
         {
             maxSpeed = 30;
         } 
-        else
+        else if (SpeedUp == false)
         {
             
             maxSpeed = 20;
@@ -255,8 +254,8 @@ public class PlayerMovement : MonoBehaviour
                 StartCrouch();
             }
 
-            // Handle stopping crouch on key release
-            if (Input.GetKeyUp(KeyCode.LeftShift))
+            // Handle stopping crouch on key release, also a release missed while paused
+            if (Input.GetKeyUp(KeyCode.LeftShift) || (!crouching && transform.localScale.y == crouchScale.y))
             {
                 StopCrouch();
             }

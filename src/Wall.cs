@@ -34,9 +34,8 @@ public class Wall : MonoBehaviour
         else
         {
             Speed.z = playerRb.linearVelocity.z;
-            // LastSpeed is only overwritten when the player slows, so a rise in speed never
-            // becomes the new baseline. Example: LastSpeed.z 10, player 8 gives 7.5 now and stores
-            // 8.
+            // LastSpeed records the player's speed at each room. Example: LastSpeed.z 10, player 8
+            // gives 7.5 now and stores 8.
             if (LastSpeed.z > Speed.z)
             {
                 rb.linearVelocity = LastSpeed * 0.75f;
@@ -46,6 +45,7 @@ public class Wall : MonoBehaviour
             {
                 // Equal speeds change nothing, so the wall keeps its previous velocity.
                 rb.linearVelocity = Speed * 0.9f;
+                LastSpeed = Speed;
             }
         }
     }

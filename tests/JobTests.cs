@@ -58,6 +58,11 @@ public class JobTests : Play
         Run("1");
         Assert.Equal(1, At("Player").localScale.y);
         Assert.Equal(height, At("Player").position.y, 2);
+        Run("LeftShift");
+        Run("Escape");
+        Run("Escape");
+        Assert.Equal(1, At("Player").localScale.y);
+        Assert.Equal(height, At("Player").position.y, 2);
         Body.linearVelocity = new Vector3(0, 0, 5);
         Run("Floor");
         Run("Floor LeftShift 2");
@@ -136,6 +141,10 @@ public class JobTests : Play
         Body.linearVelocity = new Vector3(0, 0, 10);
         Run("Room");
         Assert.Equal(9, Get<Rigidbody>("Wall").linearVelocity.z, 3);
+        At("Player").position = new Vector3(0, 1, 60);
+        Body.linearVelocity = new Vector3(0, 0, -4);
+        Run("Room");
+        Assert.Equal(7.5f, Get<Rigidbody>("Wall").linearVelocity.z, 3);
         Run("DropWall");
         Assert.Equal(-9, At("Wall").position.y);
         Run("DropWall");

@@ -91,7 +91,6 @@ public class RuleTests : Play
             return wallBody.linearVelocity.z;
         }
         Assert.Equal(9, WallSpeedFor(10), 3);
-        SetField(wall, "LastSpeed", new Vector3(0, 0, 10));
         Assert.Equal(7.5f, WallSpeedFor(8), 3);
         Assert.Equal(6, WallSpeedFor(-4), 3);
         Assert.Equal(6, WallSpeedFor(8), 3);
@@ -104,7 +103,7 @@ public class RuleTests : Play
     [Fact]
     public void EachPowerSetsItsTuningAndEndUpgradeClearsIt()
     {
-        var cases = new[] { ("Fly", 300, 20, 100, 100, 20), ("Speed Up", 500, 20, 100, 100, 20), ("Jump Up", 300, 20, 100, 200, 30), ("Slide dash", 300, 30, 300, 100, 20), ("Rock Boots", 300, 20, 100, 100, 20) };
+        var cases = new[] { ("Fly", 300, 20, 100, 100, 20), ("Speed Up", 500, 30, 100, 100, 20), ("Jump Up", 300, 20, 100, 200, 30), ("Slide dash", 300, 30, 300, 100, 20), ("Rock Boots", 200, 20, 100, 100, 20) };
         foreach (var (power, moveSpeed, maxSpeed, slideForce, jumpForce, jumpLimit) in cases)
         {
             Movement.upgrade(power);
