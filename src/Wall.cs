@@ -34,8 +34,8 @@ public class Wall : MonoBehaviour
         else
         {
             Speed.z = playerRb.linearVelocity.z;
-            // LastSpeed records the player's speed at each room. Example: LastSpeed.z 10, player 8
-            // gives 7.5 now and stores 8.
+            // LastSpeed records the player's forward speed at each room. Example: LastSpeed.z 10,
+            // player 8 gives 7.5 now and stores 8.
             if (LastSpeed.z > Speed.z)
             {
                 rb.linearVelocity = LastSpeed * 0.75f;
