@@ -348,8 +348,6 @@ public class PlayerMovement : MonoBehaviour
 
 
 
-                var maxSpeedFirst = maxSpeed;
-
                 // While sliding on the ground, only extra downforce applies and input forces are
                 // skipped. This does not apply during the jump cooldown.
                 if (crouching && grounded && readyToJump)
@@ -360,31 +358,31 @@ public class PlayerMovement : MonoBehaviour
                 }
                 // Input on an axis is dropped once local speed that way passes maxSpeed. Input can
                 // still brake, but cannot push past the cap.
-                if (x > 0 && magnitudeX > maxSpeedFirst) x = 0;
-                if (x < 0 && magnitudeX < -maxSpeedFirst) x = 0;
-                if (y > 0 && magnitudeY > maxSpeedFirst) y = 0;
-                if (y < 0 && magnitudeY < -maxSpeedFirst) y = 0;
+                if (x > 0 && magnitudeX > maxSpeed) x = 0;
+                if (x < 0 && magnitudeX < -maxSpeed) x = 0;
+                if (y > 0 && magnitudeY > maxSpeed) y = 0;
+                if (y < 0 && magnitudeY < -maxSpeed) y = 0;
 
 
-                float multiplierFirst = 1, multiplierFirstV = 1;
+                float multiplier = 1, multiplierV = 1;
 
 
                 // Force scales: grounded gives forward 1 and sideways 1.5 × 1.5 = 2.25. Airborne
                 // gives forward 0.64 and sideways 1.3 × 1.3 = 1.69.
                 if (!grounded)
                 {
-                    multiplierFirst = 0.8f;
-                    multiplierFirstV = 0.8f;
+                    multiplier = 0.8f;
+                    multiplierV = 0.8f;
                 }
 
                 // Grounded and crouching during the jump cooldown gives forward 0 and sideways 1.5
                 // × 0.5 = 0.75.
-                if (grounded && crouching) multiplierFirstV = 0f;
+                if (grounded && crouching) multiplierV = 0f;
 
 
 
-                rb.AddForce(orientation.transform.forward * y * moveSpeed * Time.deltaTime * multiplierFirst * multiplierFirstV);
-                rb.AddForce(orientation.transform.right * x * moveSpeed * Time.deltaTime * (multiplierFirst + .5f) * (multiplierFirstV + .5f));
+                rb.AddForce(orientation.transform.forward * y * moveSpeed * Time.deltaTime * multiplier * multiplierV);
+                rb.AddForce(orientation.transform.right * x * moveSpeed * Time.deltaTime * (multiplier + .5f) * (multiplierV + .5f));
 
                 // With no input, a speed under zeroMovement (0.1) snaps to rest.
                 if (x == 0 && y == 0)
@@ -568,9 +566,9 @@ public class PlayerMovement : MonoBehaviour
         float v = 90 - u;
 
         // The magnitude includes vertical speed, so falling also feeds both components.
-        float magnitue = rb.linearVelocity.magnitude;
-        float yMag = magnitue * Mathf.Cos(u * Mathf.Deg2Rad);
-        float xMag = magnitue * Mathf.Cos(v * Mathf.Deg2Rad);
+        float magnitude = rb.linearVelocity.magnitude;
+        float yMag = magnitude * Mathf.Cos(u * Mathf.Deg2Rad);
+        float xMag = magnitude * Mathf.Cos(v * Mathf.Deg2Rad);
 
         return new Vector2(xMag, yMag);
     }
