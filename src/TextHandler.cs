@@ -84,22 +84,22 @@ public class TextHandler : MonoBehaviour
             t = 1;
         }
 
-        float Score1 = (float)System.Math.Round(distance * .1 * t);
+        float score = (float)System.Math.Round(distance * .1 * t);
         
         // Scores under 1 display as 1, but the value compared below is not raised.
-        if (Score1 < 1)
+        if (score < 1)
         {
             Score.text = "Score: 1";
         } else
         {
-             Score.text = "Score: " + Score1.ToString();
+             Score.text = "Score: " + score.ToString();
         }
        
         
         // HighScore is a copy, so this only changes the label, not the caller's value.
-        if (HighScore < Score1)
+        if (HighScore < score)
         {
-            HighScore = Score1;
+            HighScore = score;
         }
         Highscore.text = "HighScore: " + HighScore.ToString();
     }
