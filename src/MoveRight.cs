@@ -6,7 +6,7 @@ public class MoveRight : MonoBehaviour
     public float moveSpeed = 2f;     // Speed of movement
     private Vector3 startPos;
     private Vector3 targetPos;
-    private bool movingRhight = true;
+    private bool movingRight = true;
 
     void Start()
     {
@@ -25,10 +25,10 @@ public class MoveRight : MonoBehaviour
         {
             
             // Switch direction when the target is reached
-            movingRhight = !movingRhight;
+            movingRight = !movingRight;
             // Flipping straight to left makes it alternate between 7 right and 7 left of the
             // start.
-            targetPos = startPos + (movingRhight ? Vector3.right : Vector3.left) * moveDistance;
+            targetPos = startPos + (movingRight ? Vector3.right : Vector3.left) * moveDistance;
         }
     }
 }
